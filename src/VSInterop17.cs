@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using EnvDTE;
 using EnvDTE80;
+using Process = System.Diagnostics.Process;
 
 namespace FenreRix.VSInterop
 {
