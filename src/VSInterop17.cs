@@ -38,10 +38,10 @@ namespace FenreRix.VSInterop
             dte                = (package as System.IServiceProvider).GetService (typeof(Microsoft.VisualStudio.Shell.Interop.SDTE)) as DTE2;
             events             = dte.Events;
             // Passing null subscribes to events from all documents rather than one.
-            documentEvents     = (DocumentEvents)events.get_DocumentEvents (null);
-            textEditorEvents   = (TextEditorEvents)events.get_TextEditorEvents (null);
+            documentEvents     = events.get_DocumentEvents (null);
+            textEditorEvents   = events.get_TextEditorEvents (null);
             // Passing null subscribes to events from all windows rather than one.
-            windowEvents       = (WindowEvents)events.get_WindowEvents (null);
+            windowEvents       = events.get_WindowEvents (null);
 
             documentEvents.DocumentOpened += OnDocumentOpened;
             documentEvents.DocumentClosing += OnDocumentClosing;
